@@ -43,9 +43,11 @@ namespace System.Management
             string[] blocks = File.ReadAllText("/proc/cpuinfo").Split(new[] { "\n\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string block in blocks)
             {
-                Dictionary<string, string> lines = block.Split('\n').Where(l => l.Contains(':'))
-                    .GroupBy(l => l.Substring(0, l.IndexOf(':')).Trim())
-                    .ToDictionary(g => g.Key, g => g.First().Substring(g.First().IndexOf(':') + 1).Trim());
+                Dictionary<string, string> lines = new Dictionary<string, string>();
+                foreach (string line in block.Split('\n').Where(l => l.Contains(':')))
+                {
+                    lines[line.Substring(0, line.IndexOf(':')).Trim()] = line.Substring(line.IndexOf(':') + 1).Trim();
+                }
                 if (lines.ContainsKey("processor"))
                 {
                     ManagementObject processor = new ManagementObject();
