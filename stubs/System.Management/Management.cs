@@ -44,9 +44,9 @@ namespace System.Management
             foreach (string block in blocks)
             {
                 Dictionary<string, string> lines = new Dictionary<string, string>();
-                foreach (string line in block.Split('\n').Where(l => l.Contains(':')))
+                foreach (string[] pair in block.Split('\n').Select(l => l.Split(new[] { ':' }, 2)).Where(p => p.Length == 2))
                 {
-                    lines[line.Substring(0, line.IndexOf(':')).Trim()] = line.Substring(line.IndexOf(':') + 1).Trim();
+                    lines[pair[0].Trim()] = pair[1].Trim();
                 }
                 if (lines.ContainsKey("processor"))
                 {
