@@ -74,8 +74,8 @@ namespace Torvoza.Kingshop.JDSafe
         {
             try
             {
-                string AddressIP = Dns.GetHostName();
-                IPHostEntry iphostentry = Dns.GetHostEntry(AddressIP);
+                string hostName = Dns.GetHostName();
+                IPHostEntry iphostentry = Dns.GetHostEntry(hostName);
                 // The index is into the host's address list, so the caller's 1 picks the second
                 // entry; too short a list throws and gives "unknown".
                 IPAddress _ipAddress = iphostentry.AddressList[type];
