@@ -11,8 +11,7 @@ namespace Torvoza.Kingshop.JDSafe
                 // first reads may each query WMI.
                 if (_computer == null)
                 {
-                    HardwareInfo hardWare = new HardwareInfo();
-                    _computer = hardWare.GetComputerInfo();
+                    _computer = new HardwareInfo().GetComputerInfo();
                 }
                 return _computer;
             }

@@ -78,8 +78,7 @@ namespace Torvoza.Kingshop.JDSafe
                 IPHostEntry iphostentry = Dns.GetHostEntry(hostName);
                 // The index is into the host's address list, so the caller's 1 picks the second
                 // entry; too short a list throws and gives "unknown".
-                IPAddress _ipAddress = iphostentry.AddressList[type];
-                return _ipAddress.ToString();
+                return iphostentry.AddressList[type].ToString();
             }
             catch
             {
