@@ -22,8 +22,8 @@ namespace Torvoza.Kingshop.JDSafe
         /// </summary>
         public static void SaveJDSafeLogAsync(string ClassName, string KSCustomer_ID, string OperationContent, string TouchNumber)
         {
-            SaveJDSafeLogDelegate dir = SaveJDSafeLogSync;
-            dir.BeginInvoke(ClassName, KSCustomer_ID, OperationContent, TouchNumber, null, null);
+            SaveJDSafeLogDelegate save = SaveJDSafeLogSync;
+            save.BeginInvoke(ClassName, KSCustomer_ID, OperationContent, TouchNumber, null, null);
         }
 
         /// <summary>
@@ -31,8 +31,8 @@ namespace Torvoza.Kingshop.JDSafe
         /// </summary>
         public static void SaveJDSafeLogAsync(string ClassName, string KSCustomer_ID, string OperationContent, string TouchNumber, string fileName)
         {
-            SaveJDSafeLogDelegateFile file = SaveJDSafeLogSync;
-            file.BeginInvoke(ClassName, KSCustomer_ID, OperationContent, TouchNumber, fileName, null, null);
+            SaveJDSafeLogDelegateFile saveWithFile = SaveJDSafeLogSync;
+            saveWithFile.BeginInvoke(ClassName, KSCustomer_ID, OperationContent, TouchNumber, fileName, null, null);
         }
 
         public static void SaveJDSafeLogSync(string ClassName, string KSCustomer_ID, string OperationContent, string TouchNumber)
