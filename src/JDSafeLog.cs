@@ -78,7 +78,7 @@ namespace Torvoza.Kingshop.JDSafe
             // FileShare.ReadWrite lets the hash be taken while another process still has the file
             // open for writing.
             FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            System.Security.Cryptography.MD5 md5 = new MD5CryptoServiceProvider();
+            MD5 md5 = new MD5CryptoServiceProvider();
             // If hashing throws, the stream is not closed, because there is no using or finally.
             byte[] retVal = md5.ComputeHash(file);
             file.Close();
