@@ -33,16 +33,16 @@ namespace Torvoza.Kingshop.JDSafe
 
             // Keeps the first third visible, at most 8 characters; e.g. 30 characters keep 8, 12
             // keep 4.
-            int len1 = len / 3;
-            if (len1 > 8)
+            int visibleLength = len / 3;
+            if (visibleLength > 8)
             {
-                len1 = 8;
+                visibleLength = 8;
             }
 
             char[] valueChar = address.ToCharArray();
 
             // Everything after the visible prefix becomes '*', so the length never changes.
-            for (int i = len1; i < len; i++)
+            for (int i = visibleLength; i < len; i++)
             {
                 valueChar[i] = '*';
             }

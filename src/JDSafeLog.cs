@@ -181,15 +181,15 @@ namespace Torvoza.Kingshop.JDSafe
             }
 
             // Visible prefix is a third of the length, capped at 8; e.g. 9 keeps 3, 40 keeps 8.
-            int len1 = len / 3;
-            if (len1 > 8)
+            int visibleLength = len / 3;
+            if (visibleLength > 8)
             {
-                len1 = 8;
+                visibleLength = 8;
             }
 
             char[] valueChar = address.ToCharArray();
 
-            for (int i = len1; i < len; i++)
+            for (int i = visibleLength; i < len; i++)
             {
                 valueChar[i] = '*';
             }
